@@ -12,7 +12,7 @@ namespace MaskUp.Shared
         private bool PlayerAggroed;
         private int JumpCD;
 
-        public BigDog(Vector2 Spawn, Room ObjectRoom) : base(ObjectRoom, new Vector2(90, 110), Spawn, -1, maxLife: 6, 20, 1)
+        public BigDog(Vector2 Spawn, Room ObjectRoom) : base(ObjectRoom, new Vector2(90, 110), Spawn, -1, life: 6, 20, 1)
         {
             idle = new Sprite(Bdog_idle);
             rise = new Sprite(Bdog_rise);

@@ -114,7 +114,7 @@ namespace MaskUp.Shared
                     ForwardScroll -= 10 / (1 + 0.01f * Math.Abs(ForwardScroll));
                 }
 
-                if (player.CurrentForm == Player.PlayerForm.dead || player.CurrentForm == Player.PlayerForm.noform)
+                if (player.CurrentForm == Player.PlayerForm.dead || player.CurrentForm == Player.PlayerForm.unhabited)
                 {
                     CameraOffset = new Vector2(0, 0);
                     ForwardScroll = 0;
@@ -210,7 +210,7 @@ namespace MaskUp.Shared
                     RegularZoom = 1.25f;
                 }
 
-                if(MenuManager.State == MenuManager.Menu.InGame)
+                if(MenuManager.State == MenuManager.MenuState.closed)
                 {
                     if (GameInput.holdboth && player.IsOnGround(world) && !player.transition)
                     {

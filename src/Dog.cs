@@ -10,7 +10,7 @@ namespace MaskUp.Shared
 {
 	class Dog : Ennemy
 	{
-		public Dog(Vector2 Spawn, Room ObjectRoom) : base(ObjectRoom, new Vector2(60, 80), Spawn, -1, 2, spawn_time: 35, minimal_walk_time: 1)
+		public Dog(Vector2 Spawn, Room ObjectRoom) : base(ObjectRoom, new Vector2(60, 80), Spawn, -1, 2)
 		{
 			idle = new Sprite(dog_idle);
 			rise = new Sprite(dog_rise);

@@ -94,7 +94,7 @@ namespace MaskUp.Shared
                 //set y Velocity with math.log
                 //Measure distance above ground
                 DistanceBelowFeet = 999;
-                if (world.CheckCollision(FlyingRange))
+                if (world.CheckCollision(FlyingRange, Vector2.Zero))
                 {
                     DistanceBelowFeet = 0;
                     // This scan only ends because line 97 already found collision inside

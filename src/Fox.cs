@@ -650,3 +650,12 @@ public class Fox : PhysicalObject
         guitar = Content.Load<SoundEffect>("shopkeeper/guitar");
     }
 }
+
+/// <summary>
+/// Fox types: 0 runs the boss logic, 4 is the singer.
+/// </summary>
+public enum ShopKeeperState
+{
+    Basic = 0,
+    Singer = 4
+}

@@ -7,7 +7,6 @@ using Microsoft.Xna.Framework.Input.Touch;
 using MaskGame;
 using System.Collections.Generic;
 using System.Xml.Linq;
-using MaskUp.MonoGame.ObstacleBump;
 
 namespace MaskUp.Shared
 {
@@ -302,7 +301,7 @@ namespace MaskUp.Shared
         }
         private static bool IgnoreGameInput(TouchCollection tc)
         {
-            if (MenuManager.State != MenuManager.MenuState.none)
+            if (MenuManager.State != MenuManager.MenuState.closed)
             {
                 ignore_input = true;
             }
@@ -883,7 +882,7 @@ namespace MaskUp.Shared
 
             Jam.CurrentTechnique.Passes[0].Apply();
 
-            if (saved_player.CurrentForm != Player.PlayerForm.dead && saved_player.CurrentForm != Player.PlayerForm.unknown && !(saved_player.ObjectRoom is Tutorial))
+            if (saved_player.CurrentForm != Player.PlayerForm.dead && saved_player.CurrentForm != Player.PlayerForm.unhabited && !(saved_player.ObjectRoom is Tutorial))
             {
                 empty_bar.ScreenDraw(spriteBatch, new Vector2(50, 30) - new Vector2(30, 30));
                 // The fill height is 3 to 163 source pixels, shown at scale 2. It is capped at

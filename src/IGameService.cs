@@ -1,4 +1,4 @@
-using MaskUp.Shared.World;
+using static MaskUp.Shared.World;
 
 namespace MaskUp.Shared
 {

@@ -2,9 +2,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
 using MaskGame;
-using static MaskUp.Shared.Hero;
-using static Android.Content.ClipData;
-using Android.Webkit;
 using Microsoft.Xna.Framework.Audio;
 
 namespace MaskUp.Shared

@@ -96,6 +96,15 @@ namespace MaskUp.Shared
 		public List<PhysicalObject> Particles;
         public List<PhysicalObject> RemovedParticles;
 
+        /// <summary>
+        /// Builds room ID's layout in the given theme; the layouts are in Room.Layouts.cs.
+        /// </summary>
+        public Room(int ID, Theme theme)
+        {
+            this.ID = ID;
+            this.theme = theme;
+            BuildLayout();
+        }
 
 
         public static void LoadContent(ContentManager Content)

@@ -304,7 +304,7 @@ namespace MaskUp.Shared
                                            
                                             // The egg goes midway between the two statues, and
                                             // only if the 118x140 area there is free.
-                                            if (!world.CheckCollision(new Rectangle((int)(0.5f * (FeetPosition.X + sz.FeetPosition.X) - 59f), (int)FeetPosition.Y - 150, 118, 140))) {
+                                            if (!world.CheckCollision(new Rectangle((int)(0.5f * (FeetPosition.X + sz.FeetPosition.X) - 59f), (int)FeetPosition.Y - 150, 118, 140), Vector2.Zero)) {
 
                                                 Egg egg = new Egg(new Vector2(0.5f * (FeetPosition.X + sz.FeetPosition.X), FeetPosition.Y), ObjectRoom);
                                                 egg.UpdateHurtbox();

@@ -1,5 +1,5 @@
 using MaskUp.Shared;
-using MaskUp.Shared.World;
+using static MaskUp.Shared.World;
 
 namespace MaskUp.Android
 {

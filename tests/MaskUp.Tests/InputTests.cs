@@ -1,0 +1,92 @@
+using System.IO;
+using MaskGame;
+using MaskUp.Android;
+using MaskUp.Shared;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
+using Microsoft.Xna.Framework.Input.Touch;
+using Xunit;
+
+namespace MaskUp.Tests
+{
+    [Collection("game")]
+    public class InputTests
+    {
+        public InputTests(GameFixture fixture)
+        {
+        }
+
+        static TouchCollection Touch(float x) =>
+            new TouchCollection(new[] { new TouchLocation(1, TouchLocationState.Moved, new Vector2(x, 360)) });
+
+        [Fact]
+        public void TouchesAreIgnoredWhileAMenuIsOpenAndUntilEveryFingerIsLifted()
+        {
+            var previous = MenuManager.State;
+            GameInput.ReadScreenSize(new Vector2(1280, 720));
+            MenuManager.State = MenuManager.MenuState.pause;
+            GameInput.Update(Touch(1000));
+            Assert.False(GameInput.right);
+
+            MenuManager.State = MenuManager.MenuState.closed;
+            GameInput.Update(Touch(1000));
+            Assert.False(GameInput.right);
+            GameInput.Update(new TouchCollection());
+            GameInput.Update(Touch(1000));
+            Assert.True(GameInput.right);
+            GameInput.Update(Touch(200));
+            Assert.True(GameInput.left);
+            Assert.False(GameInput.right);
+            MenuManager.State = previous;
+        }
+
+        [Fact]
+        public void VibrationsOfAFrameBecomeOneBuzzOfTheLongestWhenTheSettingAllows()
+        {
+            var output = new StringWriter();
+            var console = System.Console.Out;
+            System.Console.SetOut(output);
+            var vibrations = new VibrationManager();
+            vibrations.Initialize(new global::Android.Content.Context());
+            bool setting = Save.Instance.EnableVibrations;
+            Save.Instance.EnableVibrations = true;
+
+            vibrations.Vibrate(30);
+            vibrations.Vibrate(80);
+            vibrations.Vibrate(50);
+            vibrations.Update(new GameTime());
+            vibrations.Update(new GameTime());
+            vibrations.AntiLogicVibrate(20);
+            Save.Instance.EnableVibrations = false;
+            vibrations.Vibrate(40);
+            vibrations.Update(new GameTime());
+            vibrations.AntiLogicVibrate(25);
+
+            System.Console.SetOut(console);
+            Save.Instance.EnableVibrations = setting;
+            Assert.Equal("Vibrate 80 ms\nVibrate 25 ms\n", output.ToString().Replace("\r", ""));
+        }
+
+        [Fact]
+        public void SoundsPlayAtTheSavedVolumeUntilTheyStop()
+        {
+            float volume = Save.Instance.SEVolume;
+            Save.Instance.SEVolume = 0.5f;
+            var sound = new SoundEffect(new byte[44100], 22050, AudioChannels.Mono);
+
+            SoundEffectPlayer.Play(sound, 0.8f, 0.3f);
+            var instance = SoundEffectPlayer.Playing[^1];
+            Assert.Equal(0.4f, instance.Volume, 3);
+            Assert.Equal(0.3f, instance.Pitch, 3);
+            Assert.Equal(SoundState.Playing, instance.State);
+            SoundEffectPlayer.Update();
+            Assert.Contains(instance, SoundEffectPlayer.Playing);
+
+            instance.Stop();
+            SoundEffectPlayer.Update();
+            Assert.DoesNotContain(instance, SoundEffectPlayer.Playing);
+            Assert.True(instance.IsDisposed);
+            Save.Instance.SEVolume = volume;
+        }
+    }
+}

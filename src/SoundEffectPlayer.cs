@@ -13,6 +13,11 @@ namespace MaskUp.Shared
 
         public static void Play(SoundEffect sound, float volume = 1f, float pitch = 0f)
         {
+            // The loading screen's buttons play the menu sound before the menus have loaded it.
+            if (sound == null)
+            {
+                return;
+            }
             SoundEffectInstance instance = sound.CreateInstance();
             instance.Volume = volume * MaskGame.Save.Instance.SEVolume;
             instance.Pitch = pitch;

@@ -68,13 +68,13 @@ namespace MaskUp.Shared
             {
                 Console.WriteLine("from " + MenuManager.PreviousState.ToString() + " to " + MenuManager.State.ToString());
                 if (MenuManager.State == MenuManager.MenuState.gameover) MediaPlayer.Pause();
-                else if (MenuManager.State == MenuManager.MenuState.pause && MenuManager.PreviousState == MenuManager.MenuState.main) MediaPlayer.Pause();
-                else if (MenuManager.State == MenuManager.MenuState.main && MenuManager.PreviousState == MenuManager.MenuState.pause) { MediaPlayer.Resume(); Console.WriteLine("Resume music"); }
+                else if (MenuManager.State == MenuManager.MenuState.pause && MenuManager.PreviousState == MenuManager.MenuState.closed) MediaPlayer.Pause();
+                else if (MenuManager.State == MenuManager.MenuState.closed && MenuManager.PreviousState == MenuManager.MenuState.pause) { MediaPlayer.Resume(); Console.WriteLine("Resume music"); }
                 else
                 {
                     // Any menu state outside gameplay, pause and settings switches to the menu
                     // track; settings keeps whatever was already playing.
-                    if (MenuManager.State != MenuManager.MenuState.main && MenuManager.State != MenuManager.MenuState.pause && MenuManager.State != MenuManager.MenuState.gameover && MenuManager.State != MenuManager.MenuState.settings && MenuManager.State != MenuManager.MenuState.settings2)
+                    if (MenuManager.State != MenuManager.MenuState.closed && MenuManager.State != MenuManager.MenuState.pause && MenuManager.State != MenuManager.MenuState.gameover && MenuManager.State != MenuManager.MenuState.settings && MenuManager.State != MenuManager.MenuState.settings2)
                     {
                         if (playedmusic != menu) PlaySong(menu,TimeSpan.Zero);
                     }
@@ -82,7 +82,7 @@ namespace MaskUp.Shared
             }
 
             // MUSIC GAME
-            else if (MenuManager.State == MenuManager.MenuState.main)
+            else if (MenuManager.State == MenuManager.MenuState.closed)
             {
 
                 // TUTORIAL
@@ -133,7 +133,7 @@ namespace MaskUp.Shared
                     }
 
                     // SWITCH FORME NORMAL MUSIC
-                    else if(form != oldform && MenuManager.State == MenuManager.MenuState.main && MediaPlayer.Volume > 0)
+                    else if(form != oldform && MenuManager.State == MenuManager.MenuState.closed && MediaPlayer.Volume > 0)
                     {
                            ChangeMusic();
                     }

@@ -1,10 +1,12 @@
 using System.IO;
+using System.Reflection;
 using MaskGame;
 using MaskUp.Android;
 using MaskUp.Shared;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Input.Touch;
+using Microsoft.Xna.Framework.Media;
 using Xunit;
 
 namespace MaskUp.Tests
@@ -12,8 +14,11 @@ namespace MaskUp.Tests
     [Collection("game")]
     public class InputTests
     {
+        readonly GameFixture fixture;
+
         public InputTests(GameFixture fixture)
         {
+            this.fixture = fixture;
         }
 
         static TouchCollection Touch(float x) =>
@@ -38,6 +43,33 @@ namespace MaskUp.Tests
             Assert.True(GameInput.left);
             Assert.False(GameInput.right);
             MenuManager.State = previous;
+        }
+
+        [Fact]
+        public void MusicFollowsTheGameThroughPauseAndTheMainMenu()
+        {
+            Player player = fixture.Game.player;
+            var world = (World)typeof(Game1).GetField("world", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fixture.Game);
+            var (state, previous) = (MenuManager.State, MenuManager.PreviousState);
+            world.LoadTuto(1);
+
+            void Go(MenuManager.MenuState from, MenuManager.MenuState to)
+            {
+                (MenuManager.PreviousState, MenuManager.State) = (from, to);
+                MusicManager.Update(player, world);
+            }
+            Go(MenuManager.MenuState.closed, MenuManager.MenuState.main);
+            Assert.Same(MusicManager.menu, MusicManager.playedmusic);
+            Go(MenuManager.MenuState.main, MenuManager.MenuState.closed);
+            Go(MenuManager.MenuState.closed, MenuManager.MenuState.closed);
+            Assert.Same(MusicManager.tuto_song, MusicManager.playedmusic);
+            Assert.Equal(MediaState.Playing, MediaPlayer.State);
+            Go(MenuManager.MenuState.closed, MenuManager.MenuState.pause);
+            Assert.Equal(MediaState.Paused, MediaPlayer.State);
+            Go(MenuManager.MenuState.pause, MenuManager.MenuState.closed);
+            Assert.Equal(MediaState.Playing, MediaPlayer.State);
+            Assert.Same(MusicManager.tuto_song, MusicManager.playedmusic);
+            (MenuManager.State, MenuManager.PreviousState) = (state, previous);
         }
 
         [Fact]

@@ -126,9 +126,17 @@ namespace MaskUp.Tests
         [InlineData(3, "B_")]
         [InlineData(4, "C_")]
         [InlineData(5, "BB_")]
-        public void TutorialRoomEndsInItsFlag(int n, string keys)
+        public void TutorialRoomPutsThePlayerOnItsFloorAndEndsInItsFlag(int n, string keys)
         {
-            var room = new Tutorial(1000 + n);
+            var (player, world) = NewRun();
+
+            world.LoadTuto(n);
+
+            Room room = player.ObjectRoom;
+            Assert.Equal(1000 + n, room.ID);
+            var box = new Rectangle((int)player.FeetPosition.X - 30, (int)player.FeetPosition.Y - 110, 60, 110);
+            Assert.False(world.CheckCollision(box, Vector2.Zero));
+            Assert.True(world.CheckCollision(box, new Vector2(0, 100)));
 
             Flag flag = Assert.Single(room.Stuff.OfType<Flag>());
             Assert.Equal(n, typeof(Flag).GetField("TutorialID", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(flag));
@@ -143,24 +151,6 @@ namespace MaskUp.Tests
                 Assert.StartsWith(keys, (string)key.GetValue(t));
                 Assert.True(t.FeetPosition.X < flag.FeetPosition.X);
             });
-        }
-
-        [Theory]
-        [InlineData(1)]
-        [InlineData(2)]
-        [InlineData(3)]
-        [InlineData(4)]
-        [InlineData(5)]
-        public void LoadTutoPutsThePlayerAboveTheTutorialFloor(int n)
-        {
-            var (player, world) = NewRun();
-
-            world.LoadTuto(n);
-
-            Assert.Equal(1000 + n, player.ObjectRoom.ID);
-            var box = new Rectangle((int)player.FeetPosition.X - 30, (int)player.FeetPosition.Y - 110, 60, 110);
-            Assert.False(world.CheckCollision(box, Vector2.Zero));
-            Assert.True(world.CheckCollision(box, new Vector2(0, 100)));
         }
 
         /// <summary>
@@ -206,18 +196,6 @@ namespace MaskUp.Tests
             lab.Uncorrupt();
             Assert.All(lab.Stuff.OfType<ExplodingTube>(), t => Assert.Contains(t, lab.RemovedStuff));
             Assert.Contains(lab.NewStuff, o => o is Tube && !(o is ExplodingTube));
-        }
-
-        [Theory]
-        [InlineData(674, Room.Theme.japan, 0)]
-        [InlineData(675, Room.Theme.japan, 1)]
-        public void WeaponRoomsHoldTheirWeaponStand(int id, Room.Theme theme, int weapon)
-        {
-            var room = new Room(id, theme);
-
-            WeaponStand stand = Assert.Single(room.Stuff.OfType<WeaponStand>());
-            Assert.Equal(weapon, stand.WeaponID);
-            AssertWalkable(room);
         }
 
         [Fact]

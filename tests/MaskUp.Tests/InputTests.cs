@@ -73,6 +73,20 @@ namespace MaskUp.Tests
         }
 
         [Fact]
+        public void EveryMenuOpensAndDraws()
+        {
+            var state = MenuManager.State;
+            foreach (MenuManager.MenuState menu in System.Enum.GetValues(typeof(MenuManager.MenuState)))
+            {
+                MenuManager.State = menu;
+                MenuManager.GetMenuComponents(menu);
+                fixture.Step(3);
+            }
+            MenuManager.State = state;
+            MenuManager.GetMenuComponents(state);
+        }
+
+        [Fact]
         public void VibrationsOfAFrameBecomeOneBuzzOfTheLongestWhenTheSettingAllows()
         {
             var output = new StringWriter();

@@ -12,11 +12,11 @@ using Xunit;
 namespace MaskUp.Tests
 {
     [Collection("game")]
-    public class InputTests
+    public class GameTests
     {
         readonly GameFixture fixture;
 
-        public InputTests(GameFixture fixture)
+        public GameTests(GameFixture fixture)
         {
             this.fixture = fixture;
         }
@@ -70,6 +70,28 @@ namespace MaskUp.Tests
             Assert.Equal(MediaState.Playing, MediaPlayer.State);
             Assert.Same(MusicManager.tuto_song, MusicManager.playedmusic);
             (MenuManager.State, MenuManager.PreviousState) = (state, previous);
+        }
+
+        [Fact]
+        public void HoldingBothSidesInPlayZoomsInAndAMenuZoomsBackOut()
+        {
+            Player player = fixture.Game.player;
+            var world = (World)typeof(Game1).GetField("world", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fixture.Game);
+            var state = MenuManager.State;
+            world.LoadTuto(1);
+            fixture.Step(30);
+            Assert.True(player.IsOnGround(world));
+
+            (MenuManager.State, GameInput.holdboth) = (MenuManager.MenuState.closed, true);
+            float zoom = Camera.Zoom;
+            Camera.Update(player, world);
+            Assert.True(Camera.Zoom > zoom);
+
+            MenuManager.State = MenuManager.MenuState.pause;
+            zoom = Camera.Zoom;
+            Camera.Update(player, world);
+            Assert.True(Camera.Zoom < zoom);
+            (MenuManager.State, GameInput.holdboth) = (state, false);
         }
 
         [Fact]

@@ -17,6 +17,7 @@ namespace MaskUp.Shared
         public Bomb(Vector2 Spawn, Room SpawnRoom, Vector2 SpawnVelocity, Ennemy owner) : base(SpawnRoom, new Vector2(24, 35), Spawn, false)
         {
             Velocity = SpawnVelocity;
+            this.owner = owner;
             midair = new Sprite(bomb);
             ground = new Sprite(bomb_explose);
             CurrentSprite = ground;

@@ -28,6 +28,7 @@ namespace MaskUp.Shared
 		{
 			no_fadeout = false;
 			this.physical = physical;
+			this.DisplayFrames = DisplayFrames;
 			CurrentSprite = new Sprite(texture, new Rectangle((int)Spawn.X, (int)Spawn.Y, 40, 40));
 			Velocity = Angle;
 			this.Gravity = Gravity;

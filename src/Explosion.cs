@@ -18,6 +18,7 @@ public class Explosion : PhysicalObject
     /// </summary>
     public Explosion(Room SpawnRoom, Vector2 Size, Vector2 Spawn, Ennemy owner) : base(SpawnRoom, Size, Spawn,false)
     {
+        this.owner = owner;
         
         Camera.Shake(new Vector2(0,-20));
         SoundEffectPlayer.Play(BombExplosionSound,1);

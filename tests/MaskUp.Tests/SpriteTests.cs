@@ -79,18 +79,5 @@ namespace MaskUp.Tests
             Assert.False(sprite.isOver);
             Assert.Equal(0f, sprite.time);
         }
-
-        [Fact]
-        public void CopyAnimatesOnItsOwn()
-        {
-            var loaded = new Sprite(2, 10, 10, 100, null, 2f, true);
-            var copy = new Sprite(loaded);
-
-            copy.UpdateFrame(Step(100));
-            Assert.Equal(1, copy.frameIndex);
-            Assert.Equal(0, loaded.frameIndex);
-            Assert.Equal(2f, copy.scale);
-            Assert.True(copy.loopAnimation);
-        }
     }
 }

@@ -17,6 +17,9 @@ namespace MaskUp.Tests
     {
         public Game1 Game { get; }
 
+        /// <summary>The run's world, a private field of Game1.</summary>
+        public World World => (World)typeof(Game1).GetField("world", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game);
+
         public GameFixture()
         {
             var feedback = new VibrationManager();

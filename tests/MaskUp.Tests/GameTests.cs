@@ -1,5 +1,4 @@
 using System.IO;
-using System.Reflection;
 using MaskGame;
 using MaskUp.Android;
 using MaskUp.Shared;
@@ -49,7 +48,7 @@ namespace MaskUp.Tests
         public void MusicFollowsTheGameThroughPauseAndTheMainMenu()
         {
             Player player = fixture.Game.player;
-            var world = (World)typeof(Game1).GetField("world", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fixture.Game);
+            var world = fixture.World;
             var (state, previous) = (MenuManager.State, MenuManager.PreviousState);
             world.LoadTuto(1);
 
@@ -76,7 +75,7 @@ namespace MaskUp.Tests
         public void HoldingBothSidesInPlayZoomsInAndAMenuZoomsBackOut()
         {
             Player player = fixture.Game.player;
-            var world = (World)typeof(Game1).GetField("world", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fixture.Game);
+            var world = fixture.World;
             var state = MenuManager.State;
             world.LoadTuto(1);
             fixture.Step(30);

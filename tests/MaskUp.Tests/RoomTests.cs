@@ -214,7 +214,7 @@ namespace MaskUp.Tests
             fixture.Step(60);
 
             Game1 game = fixture.Game;
-            var world = (World)typeof(Game1).GetField("world", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game);
+            var world = fixture.World;
             Assert.True(world.CheckCollision(game.player.Hurtbox, new Vector2(0, 3)));
         }
     }

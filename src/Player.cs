@@ -2486,7 +2486,7 @@ namespace MaskUp.Shared
 				// Particles start at the hurtbox point picked by x_offset and y_offset (0.5, 0.5
 				// is the centre). They fly along 1.3 * Direction plus jitter of -5..5 horizontally
 				// and -10..-1 upward.
-				ObjectRoom.Particles.Add(new JuiceParticle(Hurtbox.Location.ToVector2() + new Vector2(Hurtbox.Width * x_offset, Hurtbox.Height * y_offset), 1.3f * Direction + new Vector2(PhysicalObject.r.Next(-5, 6), PhysicalObject.r.Next(-10, 0)), ObjectRoom, 1));
+				ObjectRoom.Particles.Add(new JuiceParticle(Hurtbox.Location.ToVector2() + new Vector2(Hurtbox.Width * x_offset, Hurtbox.Height * y_offset), 1.3f * Direction + new Vector2(PhysicalObject.r.Next(-5, 6), PhysicalObject.r.Next(-10, 0)), ObjectRoom, 1, Loss: true));
 			}
 		}
 		/// <summary>
@@ -2568,7 +2568,7 @@ namespace MaskUp.Shared
 						}
 						vel.Normalize();
 						vel *= 20;
-						ObjectRoom.Particles.Add(new JuiceParticle(Hurtbox.Center.ToVector2(), vel, ObjectRoom, 1));
+						ObjectRoom.Particles.Add(new JuiceParticle(Hurtbox.Center.ToVector2(), vel, ObjectRoom, 1, Loss: true));
 					}
 				}
 			}
@@ -2614,7 +2614,7 @@ namespace MaskUp.Shared
 						}
 						vel.Normalize();
 						vel *= 30;
-						ObjectRoom.Particles.Add(new JuiceParticle(Hurtbox.Center.ToVector2(), vel, ObjectRoom, 1));
+						ObjectRoom.Particles.Add(new JuiceParticle(Hurtbox.Center.ToVector2(), vel, ObjectRoom, 1, Loss: true));
 					}
 				}
 			}

@@ -153,6 +153,22 @@ namespace MaskUp.Tests
             });
         }
 
+        [Fact]
+        public void JuiceThePlayerShedsFadesWithinItsRoom()
+        {
+            var (player, world) = NewRun();
+            typeof(Player).GetMethod("LoseJuice", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(player, new object[] { 0f, new Vector2(0, -5), false, 0.5f, 0.5f, false });
+            var juice = player.ObjectRoom.Particles.OfType<JuiceParticle>().ToList();
+            Assert.NotEmpty(juice);
+
+            for (int i = 0; i < 35; i++)
+                world.Update(new GameTime(), player);
+
+            Assert.All(world.Rooms, r => Assert.Empty(r.Particles.Intersect(juice)));
+            Assert.All(world.Rooms, r => Assert.Empty(r.Stuff.Concat(r.NewStuff).Intersect(juice)));
+        }
+
         /// <summary>
         /// Pool room IDs with a theme World's pools give them.
         /// </summary>

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using MaskGame;
 using MaskUp.Android;
 using MaskUp.Shared;
@@ -105,6 +106,28 @@ namespace MaskUp.Tests
             }
             MenuManager.State = state;
             MenuManager.GetMenuComponents(state);
+        }
+
+        [Fact]
+        public void TheFrenchAndTurkishTablesHoldEnglishsKeysInTheirOwnWords()
+        {
+            string previous = Translator.Game_Language;
+            Translator.Game_Language = "English";
+            Translator.InitDicts();
+            var english = Translator.Dic.Keys.OrderBy(k => k).ToList();
+
+            foreach (var (language, tutorial, menu) in new[] {
+                ("français", "Laissez appuyé à droite de l'écran \n pour avancer à droite ", "Appuyez sur l'écran"),
+                ("Türkçe", "Sağa ilerlemek için \n ekranın sağına basın", "Ekrana dokunun") })
+            {
+                Translator.Game_Language = language;
+                Translator.InitDicts();
+                Assert.Equal(tutorial, Translator.Translate("S_press_right"));
+                Assert.Equal(menu, Translator.Translate("tap_screen"));
+                Assert.Equal(english, Translator.Dic.Keys.OrderBy(k => k));
+            }
+            Translator.Game_Language = previous;
+            Translator.InitDicts();
         }
 
         [Fact]

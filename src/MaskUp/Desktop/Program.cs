@@ -1,3 +1,4 @@
+using System.Globalization;
 using Microsoft.Xna.Framework;
 using MaskUp.Android;
 using MaskUp.Shared;
@@ -14,6 +15,10 @@ namespace MaskUp.Desktop
         {
             VibrationManager manager = new VibrationManager();
             manager.Initialize(new global::Android.Content.Context());
+
+            // As on the phone, the language's own name for itself: "français", "Türkçe", "English".
+            CultureInfo culture = CultureInfo.CurrentUICulture;
+            Translator.Game_Language = (culture.IsNeutralCulture ? culture : culture.Parent).NativeName;
 
             var service = new GooglePlayService();
             using var g = new DesktopGame(manager, service);

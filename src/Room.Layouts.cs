@@ -84,24 +84,24 @@ namespace MaskUp.Shared
         static readonly (int[] floor, (string what, int x)[] along)[] Tutorials =
         {
             // 1, slug, starts at x 153
-            (new[] { -700, 0, 1600, -130, 2300, 0, 5200 },
-             new[] { ("S_press_right", 0), ("S_press_left", 700), ("S_charge_jump", 1250), ("S_air_control", 1900), ("S_double_tap", 2600),
-                     ("S_attack_move", 3200), ("T", 3700), ("S_attack_air", 4000), ("t", 4500) }),
-            // 2, human, starts at x 460; the gap at 3300 sends a fall back before it
-            (new[] { -300, 0, 2600, -200, 3300, 400, 3700, -200, 5800 },
-             new[] { ("H_move", 300), ("H_double_tap", 900), ("e", 1300), ("H_wait_attack", 1600), ("e", 2000), ("H_charge_jump", 2250),
-                     ("H_special_cross", 2800), ("r", 3500), ("H_air_attack", 4000), ("e", 4600) }),
+            (new[] { -700, 0, 1800, -130, 2650, 0, 5800 },
+             new[] { ("S_press_right", 0), ("S_press_left", 700), ("S_charge_jump", 1450), ("S_air_control", 2250), ("S_double_tap", 3000),
+                     ("S_attack_move", 3800), ("T", 4300), ("S_attack_air", 4600), ("t", 5100) }),
+            // 2, human, starts at x 460; the gap at 3950 sends a fall back before it
+            (new[] { -300, 0, 2900, -200, 3950, 400, 4350, -200, 6450 },
+             new[] { ("H_move", 300), ("H_double_tap", 1100), ("e", 1500), ("H_wait_attack", 1800), ("e", 2200), ("H_charge_jump", 2550),
+                     ("H_special_cross", 3450), ("r", 4150), ("H_air_attack", 4650), ("e", 5250) }),
             // 3, buff, starts at x -1200
-            (new[] { -1600, 0, 300, -250, 1200, 0, 4200 },
+            (new[] { -1600, 0, 300, -250, 1200, 0, 4450 },
              new[] { ("B_attack", -1300), ("e", -700), ("B_jump", -250), ("B_charge_attack", 600), ("B_land", 1500), ("e", 2000),
-                     ("B_bounce", 2400), ("B_auto_attack", 3000), ("e", 3400), ("e", 3600) }),
+                     ("B_bounce", 2400), ("B_auto_attack", 3250), ("e", 3650), ("e", 3850) }),
             // 4, corruption, starts at x 300
             (new[] { -300, 0, 3800 },
              new[] { ("C_intro", 150), ("C_calice", 800), ("c", 1250), ("C_kill", 1650), ("g", 2200), ("g", 2500), ("C_worldgen", 2850) }),
             // 5, bell and box, starts at (220, -60) on the first bell block
-            (new[] { -300, 0, 5600 },
-             new[] { ("BB_intro", -100), ("k", 220), ("BB_actions", 650), ("BB_break_block", 1250), ("k", 1700), ("BB_dog", 2150), ("d", 2750),
-                     ("BB_box", 3200), ("x", 3550), ("BB_box2", 3850), ("p", 4350), ("BB_box3", 4750) }),
+            (new[] { -300, 0, 6150 },
+             new[] { ("BB_intro", -100), ("k", 220), ("BB_actions", 850), ("BB_break_block", 1700), ("k", 2150), ("BB_dog", 2600), ("d", 3200),
+                     ("BB_box", 3650), ("x", 4000), ("BB_box2", 4400), ("p", 4900), ("BB_box3", 5300) }),
         };
 
         void BuildLayout()

@@ -151,6 +151,21 @@ namespace MaskUp.Tests
                 Assert.StartsWith(keys, (string)key.GetValue(t));
                 Assert.True(t.FeetPosition.X < flag.FeetPosition.X);
             });
+
+            // No text runs into the next in any language, at the size TutorialText draws them.
+            string language = Translator.Game_Language;
+            foreach (string l in new[] { "English", "français", "Türkçe" })
+            {
+                Translator.Game_Language = l;
+                Translator.InitDicts();
+                for (int i = 1; i < texts.Count; i++)
+                {
+                    float end = texts[i - 1].FeetPosition.X + 0.4f * Furniture.ElnevoFont.MeasureString(Translator.Translate((string)key.GetValue(texts[i - 1]))).X;
+                    Assert.True(end < texts[i].FeetPosition.X, $"{l}: {key.GetValue(texts[i - 1])} runs into {key.GetValue(texts[i])}");
+                }
+            }
+            Translator.Game_Language = language;
+            Translator.InitDicts();
         }
 
         [Fact]

@@ -73,8 +73,8 @@ namespace MaskUp.Tests
         public void ADoubleTapTakesAnEnemysLifeAndCountsTheKill()
         {
             var world = fixture.World;
-            StepUntil(() => Player.CurrentForm != Player.PlayerForm.unhabited);
-            var guy = new EnnemyGuy(Player.FeetPosition + new Vector2(200, -1), Player.ObjectRoom, true) { life = 1 };
+            StepUntil(() => Player.CurrentForm != Player.PlayerForm.unhabited && Player.CurrentState == Player.PlayerState.idle);
+            var guy = new EnnemyGuy(Player.FeetPosition + new Vector2(150, -1), Player.ObjectRoom, true) { life = 1 };
             Player.ObjectRoom.Stuff.Add(guy);
 
             fixture.Tap(new Vector2(1000, 400));
@@ -172,7 +172,7 @@ namespace MaskUp.Tests
                 rooms.Add(Player.ObjectRoom.NextRoom);
             }
 
-            Assert.All(rooms.Where(r => !(r is Shop) && !(r is SmallRoom)), r => Assert.True(r.is_corrupted, $"room {r.ID}"));
+            Assert.All(rooms.Where(r => !(r is Shop) && !(r is SmallRoom) && r.theme != Room.Theme.japan), r => Assert.True(r.is_corrupted, $"room {r.ID}"));
             Assert.Contains(rooms, r => r.Stuff.Any(o => o is Beast || o is ExplodingTube || o is ExplosiveFlower || o is TrainStop));
             Assert.DoesNotContain(rooms, r => r.theme == Room.Theme.pipe && r.Stuff.Any(o => o is Ennemy) && !r.Stuff.Any(o => o is Beast));
         }

@@ -167,8 +167,7 @@ namespace MaskUp.Tests
             var rooms = new List<Room>();
             for (int i = 0; i < 8; i++)
             {
-                Player.FeetPosition = Player.ObjectRoom.Exit + new Vector2(1, -1);
-                world.Update(new GameTime(), Player);
+                RoomTests.CrossExit(Player, world);
                 rooms.Add(Player.ObjectRoom.NextRoom);
             }
 

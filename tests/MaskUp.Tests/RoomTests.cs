@@ -30,7 +30,7 @@ namespace MaskUp.Tests
         /// <summary>
         /// Moves the player just past the current room's Exit and lets the world react.
         /// </summary>
-        static void CrossExit(Player player, World world)
+        internal static void CrossExit(Player player, World world)
         {
             player.FeetPosition = player.ObjectRoom.Exit + new Vector2(1, -1);
             world.Update(new GameTime(), player);

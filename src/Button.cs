@@ -28,7 +28,7 @@ namespace MaskUp.Shared
             {
                 return false;
             }
-            if(tc.Count == 0 || disabled)
+            if((tc.Count == 0 && !trigger) || disabled)
             {
                 return false;
             }

@@ -126,9 +126,9 @@ public class Explosion : PhysicalObject
 
                     if (t.Hurtbox.Intersects(this.Hurtbox))
                     {
-                        // The argument is the blast centre minus one fifth of the tube centre,
-                        // evaluated exactly as written.
-                        t.Break(Hurtbox.Center.ToVector2() - (t.Hurtbox.Center.ToVector2())/5);
+                        // The glass flies away from the blast, at a fifth of the blast-to-tube
+                        // offset.
+                        t.Break((t.Hurtbox.Center.ToVector2() - Hurtbox.Center.ToVector2())/5);
                     }
                 }
                 if (Stuff is ExplosiveFlower)

@@ -52,7 +52,7 @@ namespace MaskUp.Shared
             graphics.IsFullScreen = true;
             var width = GraphicsAdapter.DefaultAdapter.CurrentDisplayMode.Width;
             var height = GraphicsAdapter.DefaultAdapter.CurrentDisplayMode.Height;
-            GlobalResizeRatio = Math.Max((float)width/ (float)(graphics.PreferredBackBufferWidth), (float)width / (float)(graphics.PreferredBackBufferHeight));
+            GlobalResizeRatio = Math.Max((float)width/ (float)(graphics.PreferredBackBufferWidth), (float)height / (float)(graphics.PreferredBackBufferHeight));
             Game1.Service.Construct(this);
             System.Console.WriteLine("end of Game1 instanciation");
         }
@@ -127,7 +127,7 @@ namespace MaskUp.Shared
             Translator.InitDicts();
             #endregion
             //set forced settings
-            if (MenuManager.fullscreen)
+            if (MenuManager.fullscreen && !graphics.IsFullScreen)
             {
                 ToggleFullscreen();
             }

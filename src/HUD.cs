@@ -367,9 +367,10 @@ namespace MaskUp.Shared
 
             // A side becomes movement only after it has been held for more than 7 frames and the
             // other side is not held. move_*_frame is set once, on the frame that threshold is
-            // first crossed. rightframes and leftframes are still last frame's counts here,
-            // because they are updated further down.
-            if (!move_right && rightframes > 7 && !left)
+            // first crossed: last frame's movement_direction tells whether that side moved then.
+            // rightframes and leftframes are still last frame's counts here, because they are
+            // updated further down.
+            if (previous_movement_direction != 1 && rightframes > 7 && !left)
             {
                 move_right_frame = true;
             }
@@ -383,7 +384,7 @@ namespace MaskUp.Shared
                 move_right = rightframes > 7 && !left;
             }
 
-            if (!move_left && leftframes > 7 && !right)
+            if (previous_movement_direction != -1 && leftframes > 7 && !right)
             {
                 move_left_frame = true;
             }
@@ -441,6 +442,7 @@ namespace MaskUp.Shared
                     move_right = true;
                     double_tap_right = true;
                     right_double_tap_waiting = false;
+                    right_double_tap_frames = 0;
                 }
 
             }
@@ -462,6 +464,7 @@ namespace MaskUp.Shared
                     move_left = true;
                     double_tap_left = true;
                     left_double_tap_waiting = false;
+                    left_double_tap_frames = 0;
                 }
 
             }

@@ -2146,7 +2146,7 @@ namespace MaskUp.Shared
 			// modulo that. Example: a 720-wide sheet of 181-wide frames has 3 columns, so frame 4
 			// is in column 1 at x = 181.
 			float sprite_offset_x = CurrentSprite.frameIndex % (CurrentSprite.Texture.Width / CurrentSprite.frameWidth) * CurrentSprite.frameWidth;
-			float sprite_offset_y = (CurrentSprite.frameIndex - (CurrentSprite.frameIndex % (CurrentSprite.Texture.Width / CurrentSprite.frameWidth))) * CurrentSprite.frameHeight;
+			float sprite_offset_y = (CurrentSprite.frameIndex - (CurrentSprite.frameIndex % (CurrentSprite.Texture.Width / CurrentSprite.frameWidth))) / (CurrentSprite.Texture.Width / CurrentSprite.frameWidth) * CurrentSprite.frameHeight;
 			Jam.Parameters["spritesheet_offset_x"].SetValue(sprite_offset_x);
 			Jam.Parameters["spritesheet_offset_y"].SetValue(sprite_offset_y);
 			Jam.Parameters["spritesheet_width"].SetValue((float)CurrentSprite.Texture.Width);

@@ -398,7 +398,7 @@ namespace MaskUp.Shared
                         int count2 = r.Next(0, r.Next(0, (number / Ground.Count) + 1));
                         count2 *= 3;
                         int count3 = 0;
-                        if (count3 < count2)
+                        while (count3 < count2)
                         {
                             Sprite sprite = furnitureSpriteList[r.Next(0, furnitureSpriteList.Count)];
                             // Next needs its lower bound not above its upper bound. This width

@@ -647,8 +647,8 @@ namespace MaskUp.Shared
                 if(PO is CorruptedDispenser cd && including_cdispensers)
                 {
                     RemovedStuff.Add(PO);
-                    // The price is multiplied by 100 and truncated to int.
-                    Dispenser d = new Dispenser(this, PO.FeetPosition, cd.DispensedObject, (int)(100 * cd.Price), cd.StuffSpawn, null, cd.gave_object);
+                    // The price is multiplied by 100 and rounded back to the whole price.
+                    Dispenser d = new Dispenser(this, PO.FeetPosition, cd.DispensedObject, (int)Math.Round(100 * cd.Price), cd.StuffSpawn, null, cd.gave_object);
                     d.outside_of_shop = cd.outside_of_shop;
                     NewStuff.Add(d);
                 }

@@ -40,7 +40,7 @@ namespace MaskGame
         {
             if (Instance != null)
             {
-                Instance = new Save();
+                Instance = this;
             }
         }
 

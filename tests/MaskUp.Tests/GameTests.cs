@@ -1,10 +1,12 @@
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using MaskGame;
 using MaskUp.Android;
 using MaskUp.Shared;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
+using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input.Touch;
 using Microsoft.Xna.Framework.Media;
 using Xunit;
@@ -43,6 +45,79 @@ namespace MaskUp.Tests
             Assert.True(GameInput.left);
             Assert.False(GameInput.right);
             MenuManager.State = previous;
+        }
+
+        [Fact]
+        public void HeldMovementStartsOnceAndEachDoubleTapHasItsWholeWindow()
+        {
+            var previous = MenuManager.State;
+            GameInput.ReadScreenSize(new Vector2(1280, 720));
+            MenuManager.State = MenuManager.MenuState.closed;
+            var none = new TouchCollection();
+            void Frames(TouchCollection touches, int n)
+            {
+                for (int i = 0; i < n; i++)
+                    GameInput.Update(touches);
+            }
+            Frames(none, 20);
+
+            int starts = 0;
+            for (int i = 0; i < 15; i++)
+            {
+                GameInput.Update(Touch(1000));
+                starts += GameInput.move_right_frame ? 1 : 0;
+            }
+            Assert.Equal(1, starts);
+            Assert.True(GameInput.move_right);
+            Frames(none, 20);
+
+            // A tap, and a second press two frames after its release, make a double tap.
+            Frames(Touch(1000), 2);
+            Frames(none, 2);
+            GameInput.Update(Touch(1000));
+            Assert.True(GameInput.double_tap_right);
+            // Its release opens the next window, as long as the first: a press 12 frames later
+            // still counts.
+            Frames(Touch(1000), 1);
+            Frames(none, 12);
+            GameInput.Update(Touch(1000));
+            Assert.True(GameInput.double_tap_right);
+            Frames(none, 20);
+            MenuManager.State = previous;
+        }
+
+        [Fact]
+        public void ATriggeredButtonIsPressedWithNoFingerDown()
+        {
+            var button = new Button(new Sprite(new Texture2D(fixture.Game.GraphicsDevice, 10, 10)), new Vector2(100, 100));
+            Assert.False(button.IsPressed(new GameTime(), new TouchCollection()));
+            button.Trigger();
+            Assert.True(button.IsPressed(new GameTime(), new TouchCollection()));
+            button.Update(new GameTime(), new TouchCollection());
+            Assert.False(button.IsPressed(new GameTime(), new TouchCollection()));
+        }
+
+        [Fact]
+        public void TheResizeRatioFitsTheDisplayIn1280By720()
+        {
+            var display = GraphicsAdapter.DefaultAdapter.CurrentDisplayMode;
+            Assert.Equal(System.Math.Max(display.Width / 1280f, display.Height / 720f), Game1.GlobalResizeRatio);
+        }
+
+        [Fact]
+        public void ThePlayersJamIsSampledAtTheRowAndColumnOfItsFrame()
+        {
+            var player = new Player(new Room(0, Room.Theme.bedrock));
+            // Four columns of 10x10 frames: frame 5 is in column 1 of row 1.
+            player.CurrentSprite = new Sprite(8, 10, 10, 100, new Texture2D(fixture.Game.GraphicsDevice, 40, 20)) { frameIndex = 5 };
+            var batch = new SpriteBatch(fixture.Game.GraphicsDevice);
+            batch.Begin();
+            player.DrawBody(batch);
+            batch.End();
+
+            var jam = (Effect)typeof(Player).GetField("Jam", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            Assert.Equal(10f, jam.Parameters["spritesheet_offset_x"].GetValueSingle());
+            Assert.Equal(10f, jam.Parameters["spritesheet_offset_y"].GetValueSingle());
         }
 
         [Fact]

@@ -233,7 +233,7 @@ namespace MaskUp.Tests
             Save.Instance.HighScore = 40;
             File.WriteAllText(path, "not a save");
 
-            Save.Instance = null;
+            // Read again while a save is loaded, the broken file is replaced all the same.
             Save.GetSave();
             Assert.Equal("failed to retrieve existing save..", MenuManager.info_string);
             Assert.Equal(0, Save.Instance.HighScore);

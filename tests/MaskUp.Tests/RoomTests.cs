@@ -240,6 +240,30 @@ namespace MaskUp.Tests
         }
 
         [Fact]
+        public void AShopCorruptedAndUncorruptedGetsItsDispensersPricesBack()
+        {
+            var shop = new Shop(false);
+            var dispensers = shop.Stuff.OfType<Dispenser>().ToList();
+            (dispensers[0].Price, dispensers[1].Price) = (105, 30);
+
+            shop.Corrupt(true);
+            var corrupted = shop.NewStuff.OfType<CorruptedDispenser>().ToList();
+            Assert.Equal(2, corrupted.Count);
+            shop.Stuff = corrupted.Cast<PhysicalObject>().ToList();
+            shop.Uncorrupt();
+            Assert.Equal(new[] { 105, 30 }, shop.NewStuff.OfType<Dispenser>().Select(d => d.Price));
+        }
+
+        [Fact]
+        public void SpreadFurnitureCanPutSeveralPiecesOnAFloor()
+        {
+            var rooms = Enumerable.Range(0, 5).Select(i => new Room(96, Room.Theme.white)).ToList();
+            foreach (Room room in rooms)
+                room.GetFurniture(Room.Theme.tuto, 1000, true);
+            Assert.Contains(rooms, r => r.furniture.Count > r.Ground.Count);
+        }
+
+        [Fact]
         public void StartedGameStandsThePlayerOnAFloor()
         {
             fixture.Step(60);

@@ -110,8 +110,8 @@ namespace MaskUp.Shared
                         else
                         {
                             Jump(world, new Vector2(0, -15));
+                            jump_count++;
                         }
-                        jump_count++;
                         Velocity.X = 0;
                     }
                     else if ((player.Hitbox != Rectangle.Empty && Math.Sign(player.Velocity.X) == -Direction(player) && Math.Abs(player.FeetPosition.X - FeetPosition.X) < 400 && Math.Abs(player.FeetPosition.Y - FeetPosition.Y) < 120))

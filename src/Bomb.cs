@@ -56,7 +56,7 @@ namespace MaskUp.Shared
             } else if (IsOnGround(world))
             {
                 // The fuse sound plays on landing, at most once every 40 frames.
-                if (!was_on_ground && ground_sound_frames < 40)
+                if (!was_on_ground && ground_sound_frames == 0)
                 {
                     SoundEffectPlayer.Play(BombPreExp, 0.5f,0f);
                     ground_sound_frames = 40;

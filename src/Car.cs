@@ -24,9 +24,7 @@ namespace MaskUp.Shared
             if (type == 1)
             {
                 CurrentSprite = new Sprite(StopLight.car_jump);
-                // The taxi particle is the shared StopLight sprite, not a copy, so setting its
-                // direction changes it for every taxi.
-                particle = StopLight.car_particle;
+                particle = new Sprite(StopLight.car_particle);
             }
             else
             {

@@ -216,6 +216,7 @@ namespace MaskUp.Shared
             FeetPosition.Y += Velocity.Y;
             Hurtbox.Y = (int)Math.Floor(FeetPosition.Y - HurtboxSize.Y);
             Hurtbox.Height = (int)Math.Floor(HurtboxSize.Y);
+            ActualCollisionRectangle.Y = Hurtbox.Y;
 
 
             wallcollision = false;
@@ -260,7 +261,7 @@ namespace MaskUp.Shared
 
 
             float rotation = -0.03f * (float)Math.PI;
-            Vector2 stringsize = Furniture.ElnevoFont.MeasureString((Price * 100).ToString()) * 0.18f * 2;
+            Vector2 stringsize = Furniture.ElnevoFont.MeasureString(Math.Round(Price * 100).ToString()) * 0.18f * 2;
 
             Vector2 TextDisplayOffset = new Vector2(23f, 84f);
 
@@ -268,7 +269,7 @@ namespace MaskUp.Shared
             Vector2 newmeasure = new Vector2((float)Math.Cos(rotation) * stringsize.X + (float)Math.Sin(rotation) * stringsize.Y, (float)Math.Cos(rotation) * stringsize.Y + (float)Math.Sin(rotation) * stringsize.X );
 
             Vector2 pos = ((FeetPosition - TextDisplayOffset - 0.5f * newmeasure) - Camera.TopLeftCameraPosition)*Camera.Zoom;
-            spriteBatch.DrawString(Furniture.ElnevoFont, (Price * 100).ToString(), pos, Color.Black, rotation, Vector2.Zero, 0.18f * Camera.Zoom * 2, SpriteEffects.None, 0f);
+            spriteBatch.DrawString(Furniture.ElnevoFont, Math.Round(Price * 100).ToString(), pos, Color.Black, rotation, Vector2.Zero, 0.18f * Camera.Zoom * 2, SpriteEffects.None, 0f);
 
             ObjectIcon.DrawFromFeet(spriteBatch, FeetPosition + new Vector2(-19, -107), 0f, 1f);
         }

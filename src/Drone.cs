@@ -81,7 +81,7 @@ namespace MaskUp.Shared
                 {
                     ApplyForce(new Vector2(0.5f * direction, 0));
                 }
-                else if (Math.Abs(Velocity.X) > direction * (enemyState == EnemyState.idle ? 1 : 2))
+                else if (Math.Abs(Velocity.X) > Math.Abs(direction * (enemyState == EnemyState.idle ? 1 : 2)))
                 {
                     Velocity.X *= 0.95f;
                 }
@@ -155,10 +155,9 @@ namespace MaskUp.Shared
                                 if (o.is_solid && o.Hurtbox.Intersects(FlyingRange))
                                 {
                                     int CurrentDistance = 0;
-                                    // Unlike the scan above, nothing here checks the world first,
-                                    // so the loop relies on something solid lying below the
-                                    // hurtbox.
-                                    while (!world.CheckCollision(this.Hurtbox, CurrentDistance * new Vector2(0, 1)))
+                                    // The object overlaps FlyingRange, which shares the hurtbox's
+                                    // columns, so the hurtbox moved down meets it within the range.
+                                    while (!o.Hurtbox.Intersects(new Rectangle(Hurtbox.X, Hurtbox.Y + CurrentDistance, Hurtbox.Width, Hurtbox.Height)))
                                     {
                                         CurrentDistance++;
                                     }

@@ -142,12 +142,12 @@ public class JuiceBullet : PhysicalObject
             // All three become unit vectors so the comparison below depends only on direction;
             // Velocity is rescaled to 19 afterwards.
             candideA.Normalize(); candidateB.Normalize(); Velocity.Normalize();
-            Vector2 target_direction = this.Hurtbox.Center.ToVector2() - chosen_candidate.Hurtbox.Center.ToVector2();
+            Vector2 target_direction = chosen_candidate.Hurtbox.Center.ToVector2() - this.Hurtbox.Center.ToVector2();
             // The angle difference is not wrapped, so headings near plus or minus pi compare as
             // far apart.
             if (Math.Abs(Math.Atan2(target_direction.Y, target_direction.X) - Math.Atan2(Velocity.Y, Velocity.X)) < delta_angle)
             {
-                Velocity = target_direction; // fast path
+                Velocity = Vector2.Normalize(target_direction); // fast path
             }
             else if ((chosen_candidate.Hurtbox.Center.ToVector2() - FeetPosition + candideA).LengthSquared() > (chosen_candidate.Hurtbox.Center.ToVector2() - FeetPosition + candidateB).LengthSquared())
             {

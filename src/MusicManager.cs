@@ -98,9 +98,9 @@ namespace MaskUp.Shared
                 else if (player.ObjectRoom is Shop)
                 {
                     // Starting on a worker thread keeps MediaPlayer.Play off the update thread.
-                    // playedmusic is only set once that thread runs, so the check can pass for a
-                    // few frames and start more than one thread.
-                    if (playedmusic != shop_song && MediaPlayer.Volume>0)
+                    // playedmusic is only set once that thread runs, so no other starts while
+                    // one is still running.
+                    if (playedmusic != shop_song && MediaPlayer.Volume>0 && (ShopThread == null || !ShopThread.IsAlive))
                     {
                         ShopThread = new System.Threading.Thread(new System.Threading.ThreadStart(PlayShopSong));
                         ShopThread.Start();
@@ -121,15 +121,16 @@ namespace MaskUp.Shared
                         {
                             special_music_volume = 1;
                         }
-                        if (dshop.boss_music && playedmusic!= boss_song && MediaPlayer.Volume > 0) { ShopThread = new System.Threading.Thread(new System.Threading.ThreadStart(PlayBossSong)); ShopThread.Start(); }
-                        else if (!dshop.boss_music && playedmusic!=dark_shop_song && MediaPlayer.Volume > 0) { ShopThread = new System.Threading.Thread(new System.Threading.ThreadStart(PlayDarkShopSong)); ShopThread.Start(); }
+                        if (dshop.boss_music && playedmusic!= boss_song && MediaPlayer.Volume > 0 && (ShopThread == null || !ShopThread.IsAlive)) { ShopThread = new System.Threading.Thread(new System.Threading.ThreadStart(PlayBossSong)); ShopThread.Start(); }
+                        else if (!dshop.boss_music && playedmusic!=dark_shop_song && MediaPlayer.Volume > 0 && (ShopThread == null || !ShopThread.IsAlive)) { ShopThread = new System.Threading.Thread(new System.Threading.ThreadStart(PlayDarkShopSong)); ShopThread.Start(); }
                     }
                     else if (playedmusic == shop_song || playedmusic==dark_shop_song || playedmusic == boss_song)
                     {
                         Console.WriteLine("resume normal music over shop music");
                         // With volume at zero no switch is made, so the shop track stays recorded
-                        // and the switch is retried when volume returns.
-                        if (MediaPlayer.Volume > 0) ChangeMusic();
+                        // and the switch is retried when volume returns. Otherwise the record is
+                        // cleared at once, so one switch starts, whatever form it finds.
+                        if (MediaPlayer.Volume > 0) { playedmusic = null; ChangeMusic(); }
                     }
 
                     // SWITCH FORME NORMAL MUSIC

@@ -105,7 +105,7 @@ public class Pool
 
         // If every weight is 0, Total is 0, the loop below never breaks and indexing RoomIDs
         // throws.
-        float randomfloat = (float)random.NextDouble() * Total;
+        float randomfloat = random.NextSingle() * Total;
 
         int res = 0;
         for (; res < RoomIDs.Count; res++)

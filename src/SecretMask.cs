@@ -43,6 +43,7 @@ namespace MaskUp.Shared
                 player.ChangeMask(this.ID, true);
                 this.ObjectRoom.RemovedStuff.Add(this);
                 Mask.UnlockMask(this.ID);
+                return;
             }
             else if ((player.FeetPosition - FeetPosition).Length() < 800)
             {
@@ -93,7 +94,7 @@ namespace MaskUp.Shared
                         s = new SecretMask(63, (.5f * this.FeetPosition) + (.5f * other.FeetPosition), this.ObjectRoom);
                     }
                     this.ObjectRoom.RemovedStuff.Add(this);
-                    this.ObjectRoom.RemovedStuff.Add(other);
+                    other.ObjectRoom.RemovedStuff.Add(other);
                     this.ObjectRoom.NewStuff.Add(s);
                 }
             }

@@ -297,7 +297,7 @@ namespace MaskUp.Shared
 
                             foreach (PhysicalObject po in room.Stuff) {
                                 if (po is Statue sz) {
-                                    if (sz.StatueID == 10) {
+                                    if (sz.StatueID == 10 && !gave_stuff) {
                                         if (CorruptionProx.Contains(po.Hurtbox)) {
 
                                             Console.WriteLine("Statue wants to spawn egg");

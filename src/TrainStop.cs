@@ -34,9 +34,8 @@ namespace MaskUp.Shared
             CurrentSprite.ResetAnimation();
 
             Gravity = 1;
-            // This result is discarded, so every stop starts with cooldown 0 and lights on its
-            // first update.
-            r.Next(80, r.Next(150, 400));
+            // Stops start after a random delay, so they do not all light up together.
+            cooldown = r.Next(80, r.Next(150, 400));
             On = false;
         }
 
@@ -113,9 +112,10 @@ namespace MaskUp.Shared
                             {
                                 if (obj as Ennemy != null)
                                 {
-                                    if(obj.Velocity.X * direction > 0 && Hurtbox.Contains(obj.Hurtbox.Center))
+                                    // WaitNext switches the stop off, so the first such enemy fires
+                                    // the only train.
+                                    if(On && obj.Velocity.X * direction > 0 && Hurtbox.Contains(obj.Hurtbox.Center))
                                     {
-                                        // Several such enemies in one frame each spawn a train.
                                         SpawnTrain();
                                         WaitNext();
                                     }

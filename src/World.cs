@@ -329,10 +329,9 @@ public class World
             // spawned 10 rooms earlier by RandomRoom.
             FirstShopIndex = r.Next(18, 30);
             AddFutureRoom((FirstShopIndex, new Shop(true)));
-            // The FirstShopIndex > 21 check keeps FirstShopIndex - 20 at 2 or more in that branch.
-            // On the 5% fallback, a shop at 18 to 21 puts this room at index -2 to 1, and the
-            // chain only reaches indices from 1 up.
-            if ((FirstShopIndex > 21 && !Save.Instance.MasksUnlock[39] && Game1.GetBool(r, 0.5f)) || Game1.GetBool(r, 0.05f))
+            // The FirstShopIndex > 21 check keeps FirstShopIndex - 20 at 2 or more, the 5%
+            // fallback included, since the chain only reaches indices from 1 up.
+            if (FirstShopIndex > 21 && ((!Save.Instance.MasksUnlock[39] && Game1.GetBool(r, 0.5f)) || Game1.GetBool(r, 0.05f)))
             {
                 AddFutureRoom((FirstShopIndex - 20, new Room(91, Room.Theme.mess)));
                 bird_pinata = true;
@@ -601,10 +600,12 @@ public class World
         }
 
         // The high-score machine goes at the exit of the room whose index equals the saved high
-        // score. Nothing is placed when the high score is 0.
+        // score. Nothing is placed when the high score is 0. On the draw after a SmallRoom the
+        // raised index is the SmallRoom's, already linked as the next room.
         if (player.ObjectRoom.index == Save.Instance.HighScore && Save.Instance.HighScore > 0)
         {
-            player.ObjectRoom.Stuff.Add(new HighScoreMachine(player.ObjectRoom.Exit, player.ObjectRoom, false));
+            Room machine_room = player.ObjectRoom.NextRoom ?? player.ObjectRoom;
+            machine_room.Stuff.Add(new HighScoreMachine(machine_room.Exit, machine_room, false));
         }
 
         // The cat sits in the room 10 indices before the first shop, and it only spawns once.

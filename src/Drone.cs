@@ -157,7 +157,7 @@ namespace MaskUp.Shared
                                     int CurrentDistance = 0;
                                     // The object overlaps FlyingRange, which shares the hurtbox's
                                     // columns, so the hurtbox moved down meets it within the range.
-                                    while (!o.Hurtbox.Intersects(new Rectangle(Hurtbox.X, Hurtbox.Y + CurrentDistance, Hurtbox.Width, Hurtbox.Height)))
+                                    while (!o.CheckCollision(this.Hurtbox, CurrentDistance * new Vector2(0, 1)))
                                     {
                                         CurrentDistance++;
                                     }
